@@ -67,7 +67,8 @@ public class Plugin : BaseUnityPlugin
 
         AssetBundle = AssetHelper.LoadAssetBundle("rampantevolution");
 
-        _Harmony = Harmony.CreateAndPatchAll(Assembly.GetExecutingAssembly(), null);
+        _Harmony = new Harmony("prinotix.rampantevolution");
+        _Harmony.PatchAll(Assembly.GetExecutingAssembly());
 
         ConfigManager.RegisterMod(
             ModName,
@@ -310,6 +311,6 @@ public class Plugin : BaseUnityPlugin
 
     private void OnDestroy()
     {
-        _Harmony?.UnpatchSelf();
+        _Harmony?.UnpatchAll(_Harmony.Id);
     }
 }

@@ -20,4 +20,11 @@ public static class ObjectDBPatches
         __result = null;
         return false;
     }
+
+    [HarmonyPostfix]
+    [HarmonyPatch(nameof(ObjectDB.Awake))]
+    public static void AwakePostfix(ObjectDB __instance)
+    {
+        __instance.m_StatusEffects.AddRange(AssetHelper.StatusEffects);
+    }
 }

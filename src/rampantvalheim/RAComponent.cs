@@ -70,7 +70,7 @@ namespace RampantEvolution
 
             return evodat;
         }
-        public SE_RAEvolution AddEvolution(string evoname, bool rebuild)
+        public SE_RAEvolution AddEvolution(string evoname, bool rebuild = false)
         {
             SE_RAEvolution evo = SEM.AddStatusEffect(evoname) as SE_RAEvolution;
             if (!evo) 
