@@ -53,7 +53,7 @@ public static class SpawnSystemPatches
             Spawning = true;
         } else
         {
-            Spawning = false;
+            Spawning = true; // still collected, so they don't roll as other creatures: RandomlyEvolveCreature refuses them
         }
     }
 

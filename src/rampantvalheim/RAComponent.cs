@@ -43,7 +43,7 @@ namespace RampantEvolution
                     if (e.CanAdd(c) &&
                         (e.MinLevel.Value == 0 || e.MinLevel.Value <= c.m_level) &&
                         (e.MaxLevel.Value == 0 || e.MaxLevel.Value >= c.m_level) &&
-                        e.EvolutionCost.Value <= maxcost)
+                        e.EvolutionCost.Value <= maxcost && e.SelectionWeight.Value > 0)
                         return true;
                         return false;
                     }).ToList<SE_RAEvolution>();
@@ -53,7 +53,7 @@ namespace RampantEvolution
                     if (e.CanAdd(c) &&
                         (e.MinLevel.Value == 0 || e.MinLevel.Value <= c.m_level) &&
                         (e.MaxLevel.Value == 0 || e.MaxLevel.Value >= c.m_level) &&
-                        e.EvolutionCost.Value <= maxcost)
+                        e.EvolutionCost.Value <= maxcost && e.SelectionWeight.Value > 0)
                         return true;
                     return false;
                 }).ToList<SE_RAEvolution>();

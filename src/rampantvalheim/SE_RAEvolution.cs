@@ -69,6 +69,7 @@ namespace RampantEvolution
         public virtual void UpdateFromConfig()
         {
             var biomes = BiomesAllowed.Value.Split(',');
+            BiomeRestrictions = Heightmap.Biome.None;
 
             if (biomes.Length == 0)
                 BiomeRestrictions = Heightmap.Biome.None;
