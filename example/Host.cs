@@ -92,6 +92,6 @@ public static class Host
         c.GetSEMan().ModifySpeed(1, ref speed);
         Vector3 jump = Vector3.up;
         c.GetSEMan().ModifyJump(Vector3.up, ref jump);
-        return $"{prefab}  level {c.m_level}  health {c.GetMaxHealth():0.##}  speed {speed:0.###}  jump {jump.y:0.###}  hit {Hit(c).GetTotalDamage()}  {HoverName(go)}";
+        return $"{prefab}  level {c.m_level}  health {c.GetHealth():0.##}/{c.GetMaxHealth():0.##}  speed {speed:0.###}  jump {jump.y:0.###}  hit {Hit(c).GetTotalDamage()}  {HoverName(go)}";
     }
 }

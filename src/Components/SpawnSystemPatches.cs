@@ -53,7 +53,7 @@ public static class SpawnSystemPatches
             Spawning = true;
         } else
         {
-            Spawning = true; // still collected, so they don't roll as other creatures: RandomlyEvolveCreature refuses them
+            Spawning = true; // collected all the same, so they don't roll as other creatures
         }
     }
 
