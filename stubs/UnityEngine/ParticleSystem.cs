@@ -39,8 +39,8 @@ namespace UnityEngine
             public MinMaxCurve startSize;
             public MinMaxCurve gravityModifier;
             public MinMaxGradient startColor;
-            public float duration = 5;
-            public bool loop = true;
+            public float duration;
+            public bool loop;
             public ParticleSystemSimulationSpace simulationSpace;
         }
 
@@ -63,10 +63,10 @@ namespace UnityEngine
         public class ShapeModule : Module
         {
             public ParticleSystemShapeType shapeType;
-            public float radius = 1;
-            public float radiusThickness = 1;
+            public float radius;
+            public float radiusThickness;
             public Vector3 rotation;
-            public Vector3 scale = Vector3.one;
+            public Vector3 scale;
         }
 
         public class NoiseModule : Module
