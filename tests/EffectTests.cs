@@ -86,6 +86,7 @@ public class EffectTests : WorldTest
     public void OnAClientHeartyPulsesACopyOfTheSkinnedMesh()
     {
         GameObject wolf = Respawn("respawn Wolf e:hearty");
+        GameObject skeleton = Respawn("respawn Skeleton e:hearty");
         Assert.Empty(Ghosts(wolf));
         float[] displacements = Enumerable.Range(0, 20).Select(_ =>
         {
@@ -94,6 +95,8 @@ public class EffectTests : WorldTest
         }).ToArray();
         Assert.True(displacements.Distinct().Count() > 1);
         Assert.Equal(2, wolf.GetComponentsInChildren<SkinnedMeshRenderer>().Length);
+        // A Humanoid runs Character's Update as well.
+        Assert.Single(Ghosts(skeleton));
     }
 
     [Fact]
@@ -108,6 +111,9 @@ public class EffectTests : WorldTest
             Assert.All(new[] { "LeftHand_Attach", "RightHand_Attach", "LeftFoot", "RightFoot" }, b => Assert.Equal(0, Attached(skeleton, b)));
             Assert.Empty(Ghosts(skeleton));
             Assert.Equal(50, skeleton.GetComponent<Character>().GetMaxHealth());
+            float speed = 1;
+            skeleton.GetComponent<Character>().GetSEMan().ModifySpeed(1, ref speed);
+            Assert.Equal(1.25f, speed);
         }
         finally
         {

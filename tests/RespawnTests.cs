@@ -20,8 +20,9 @@ public class RespawnTests : WorldTest
         Assert.Equal(new[] { "SERA_Nimble", "SERA_Stout" }, Evolutions(go));
         Assert.Equal(new byte[] { 1, 16 }, go.GetComponent<ZNetView>().GetZDO().GetByteArray("RA_data").OrderBy(b => b));
 
-        // A respawned creature doesn't roll evolutions of its own.
+        // A respawned creature doesn't roll evolutions of its own; a level that isn't a number is skipped.
         Assert.Empty(Evolutions(Respawn("respawn Skeleton l:2")));
+        Assert.Equal(1, Respawn("respawn Skeleton l:x e:bulky").GetComponent<Character>().m_level);
     }
 
     [Fact]

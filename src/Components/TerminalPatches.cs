@@ -32,8 +32,8 @@ public static class TerminalPatches
                     switch (toLower[0])
                     {
                         case 'l':
-                            if (toLower.Length <= 2 || !int.TryParse(toLower.Substring(2), out level)) { break; }
-                            level = Mathf.Max(level, 1);
+                            if (toLower.Length <= 2 || !int.TryParse(toLower.Substring(2), out int parsedLevel)) { break; }
+                            level = Mathf.Max(parsedLevel, 1);
                             break;
                         case 'e':
                             string[] evos = toLower.Split(':');

@@ -256,10 +256,14 @@ namespace UnityEngine
             Call("Awake");
         }
 
-        // Unity calls these messages by name, whatever their access.
+        // Unity calls these messages by name, whatever their access, on the object's type or a base class.
         internal void Call(string message)
         {
-            MethodInfo m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+            MethodInfo m = null;
+            for (Type t = GetType(); m == null && t != null; t = t.BaseType)
+            {
+                m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+            }
             try
             {
                 m?.Invoke(this, null);

@@ -35,6 +35,8 @@ namespace RampantEvolution {
     }
 
     public override void Setup(Character character) {
+      base.Setup(character);
+
       if (ZNet.instance.IsDedicated()) { return; }
 
       GameObject prefab = GetEffectPrefab();
@@ -50,8 +52,6 @@ namespace RampantEvolution {
           part.SetActive(true);
         }
       }
-
-      base.Setup(character);
     }
 
     public override void ModifySpeed(float baseSpeed, ref float speed) {
