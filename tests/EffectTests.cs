@@ -108,6 +108,7 @@ public class EffectTests : WorldTest
             GameObject skeleton = Respawn("respawn Skeleton e:stout:nimble:hearty");
             MonoBehaviour.RunFrame(0.25f);
             Assert.Equal(3, Evolutions(skeleton).Length);
+            Assert.All(skeleton.GetComponent<RAComponent>().Evolutions, e => Assert.Same(skeleton.GetComponent<Character>(), e.m_character));
             Assert.All(new[] { "LeftHand_Attach", "RightHand_Attach", "LeftFoot", "RightFoot" }, b => Assert.Equal(0, Attached(skeleton, b)));
             Assert.Empty(Ghosts(skeleton));
             Assert.Equal(50, skeleton.GetComponent<Character>().GetMaxHealth());

@@ -38,7 +38,7 @@ public class RespawnTests : WorldTest
     [Fact]
     public void RespawnedEggGetsQualityAndTaming()
     {
-        GameObject egg = Respawn("respawn ChickenEgg l:2 t");
+        GameObject egg = Respawn("respawn ChickenEgg l:2 e:bulky +:2 t");
         Assert.True(egg.GetComponent<EggGrow>().m_tamed);
         Assert.Equal(2, egg.GetComponent<ItemDrop>().m_itemData.m_quality);
         Assert.False(Respawn("respawn ChickenEgg").GetComponent<EggGrow>().m_tamed);

@@ -37,7 +37,7 @@ public static class TerminalPatches
                             break;
                         case 'e':
                             string[] evos = toLower.Split(':');
-                            if (evos.Length <= 1) { break; }
+                            if (evos.Length <= 1 || !rac) { break; }
                             for (int j = 1; j < evos.Length; ++j)
                             {
                                 rac.AddEvolution("SERA_" + evos[j]);
@@ -46,7 +46,7 @@ public static class TerminalPatches
                         case '+':
                         case '-':
                             string[] strs = toLower.Split(':');
-                            if (strs.Length != 2 || !int.TryParse(strs[1], out int evopoints)) { break; }
+                            if (strs.Length != 2 || !rac || !int.TryParse(strs[1], out int evopoints)) { break; }
                             SpawnSystemPatches.EvolveCreature(rac, evopoints, toLower[0] == '+', false);
                             rac.FinalizeEvolutions();
                             break;

@@ -19,6 +19,7 @@ namespace RampantEvolution
 
         public override void Setup(Character character)
         {
+            base.Setup(character);
             if (ZNet.instance.IsDedicated())
                 return;
             GameObject prefab = GetEffectPrefab();
@@ -34,7 +35,6 @@ namespace RampantEvolution
                     GameObject.Instantiate(prefab, t).SetActive(true);
                 }
             }
-            base.Setup(character);
         }
 
         public override bool SupercedesEvolution(SE_RAEvolution other)
