@@ -54,7 +54,7 @@ public class Plugin : BaseUnityPlugin
 
     private void Awake()
     {
-        Log = new ManualLogSource(null);
+        Log = Logger;
         if (!PrefabOwner)
         {
             PrefabOwner = new GameObject("Rampant Evolution PrefabOwner");

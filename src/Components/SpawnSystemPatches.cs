@@ -19,14 +19,14 @@ public static class SpawnSystemPatches
             "defeated_hive"
     };
 
-    private static int LastTotalKeys = 0;
+    private static HashSet<string> LastGlobalKeys = new HashSet<string>();
     private static int _BossesKilled = 0;
     public static int BossesKilled
     {
         get
         {
             if (!ZoneSystem.instance) { return 0; }
-            if (ZoneSystem.instance.m_globalKeys.Count == LastTotalKeys) { return _BossesKilled; }
+            if (ZoneSystem.instance.m_globalKeys.SetEquals(LastGlobalKeys)) { return _BossesKilled; }
             _BossesKilled = 0;
             foreach (string s in BossKeys)
             {
@@ -35,7 +35,7 @@ public static class SpawnSystemPatches
                     ++_BossesKilled;
                 }
             }
-            LastTotalKeys = ZoneSystem.instance.m_globalKeys.Count;
+            LastGlobalKeys = new HashSet<string>(ZoneSystem.instance.m_globalKeys);
             return _BossesKilled;
         }
     }

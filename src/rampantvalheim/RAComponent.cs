@@ -108,6 +108,8 @@ namespace RampantEvolution
                 return -1;
             if (a.IsMajor == b.IsMajor)
             {
+                if (a.NameOrderPriority == b.NameOrderPriority)
+                    return 0;
                 if (a.NameOrderPriority < b.NameOrderPriority)
                     return 1;
                 return -1;

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using BepInEx.Configuration;
+using BepInEx.Logging;
 using UnityEngine;
 
 namespace BepInEx
@@ -38,10 +39,14 @@ namespace BepInEx
         // The plug-in's settings, in BepInEx/config/<GUID>.cfg under the working folder.
         public ConfigFile Config { get; }
 
+        // The plug-in's log source, named after the plug-in, whose messages the host prints.
+        protected ManualLogSource Logger { get; }
+
         protected BaseUnityPlugin()
         {
-            string guid = GetType().GetCustomAttribute<BepInPlugin>().GUID;
-            Config = new ConfigFile(Path.Combine("BepInEx", "config", guid + ".cfg"));
+            BepInPlugin info = GetType().GetCustomAttribute<BepInPlugin>();
+            Config = new ConfigFile(Path.Combine("BepInEx", "config", info.GUID + ".cfg"));
+            Logger = new ManualLogSource(info.Name);
         }
     }
 }

@@ -30,6 +30,7 @@ namespace RampantEvolution {
         other = base.SetupEffect();
       }
 
+      UnityEngine.Object.Destroy(Prefab);
       Prefab = UnityEngine.Object.Instantiate(other);
 
       other = Prefab.transform.DeepFind("flies").gameObject;

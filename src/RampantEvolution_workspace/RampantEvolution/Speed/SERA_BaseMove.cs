@@ -31,6 +31,9 @@ namespace RampantEvolution {
       swiftShape.radius = 0.08f;
       swiftShape.rotation = new Vector3(1, 0, 0) * -90;
 
+      swiftEffect.SetActive(false);
+      UnityEngine.Object.DontDestroyOnLoad(swiftEffect);
+
       return swiftEffect;
     }
 

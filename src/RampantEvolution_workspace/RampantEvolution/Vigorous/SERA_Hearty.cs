@@ -26,8 +26,9 @@ namespace RampantEvolution {
       base.Setup(character);
 
       float newHealth = ZNetScene.instance.GetPrefab(Utils.GetPrefabName(character.gameObject)).GetComponent<Character>().m_health * (1 + Multiplier);
+      bool atFullHealth = character.GetHealth() >= character.GetMaxHealth();
       character.SetMaxHealth(newHealth);
-      character.SetHealth(newHealth);
+      if (atFullHealth) { character.SetHealth(newHealth); }
 
       if (ZNet.instance.IsDedicated()) { return; }
 
