@@ -50,19 +50,19 @@ namespace RampantEvolution
 
         public virtual void RegisterVariables()
         {
-            MinLevel = ConfigManager.RegisterModConfigVariable("Rampant Evolution", "Minimum Level", DefaultMinLevel, name,
+            MinLevel = ConfigManager.RegisterModConfigVariable(Plugin.ModName, "Minimum Level", DefaultMinLevel, name,
                 new ConfigDescription("Minimum level of the creature for this evolution to apply to (0 = any)",
                 new AcceptableValueRange<int>(0, int.MaxValue)));
-            MaxLevel = ConfigManager.RegisterModConfigVariable("Rampant Evolution", "Maximum Level", DefaultMaxLevel, name,
+            MaxLevel = ConfigManager.RegisterModConfigVariable(Plugin.ModName, "Maximum Level", DefaultMaxLevel, name,
                 new ConfigDescription("Maximum level of the creature for this evolution to apply to (0 = any)",
                 new AcceptableValueRange<int>(0, int.MaxValue)));
-            EvolutionCost = ConfigManager.RegisterModConfigVariable("Rampant Evolution", "Evolution Cost", DefaultEvolutionCost, name,
+            EvolutionCost = ConfigManager.RegisterModConfigVariable(Plugin.ModName, "Evolution Cost", DefaultEvolutionCost, name,
                 new ConfigDescription("Evolution point cost for this evolution",
                 new AcceptableValueRange<int>(1, 10000)));
-            SelectionWeight= ConfigManager.RegisterModConfigVariable("Rampant Evolution", "Selection Weight", DefaultSelectionWeight, name,
+            SelectionWeight= ConfigManager.RegisterModConfigVariable(Plugin.ModName, "Selection Weight", DefaultSelectionWeight, name,
                 new ConfigDescription("Weighted value for random selection (100 is default)",
                 new AcceptableValueRange<int>(0, int.MaxValue)));
-            BiomesAllowed = ConfigManager.RegisterModConfigVariable("Rampant Evolution", "Biomes Allowed", DefaultBiomesAllowed, name,
+            BiomesAllowed = ConfigManager.RegisterModConfigVariable(Plugin.ModName, "Biomes Allowed", DefaultBiomesAllowed, name,
                 "List of biomes this evolution is allowed to happen in (either \"All\" or a list of biome names separated by commas)");
         }
 
