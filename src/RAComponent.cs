@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
@@ -64,8 +63,8 @@ namespace RampantEvolution
             byte[] evodat = new byte[Evolutions.Count];
             int idx = 0;
 
-            foreach (var evo in Evolutions.ToArray())
-                if ((bool)evo)
+            foreach (var evo in Evolutions)
+                if (evo)
                     evodat[idx++] = evo.EvolutionID;
 
             return evodat;
@@ -102,9 +101,9 @@ namespace RampantEvolution
 
         int EvoComparer(SE_RAEvolution a, SE_RAEvolution b)
         {
-            if (!(bool)a && (bool)b)
+            if (!a && b)
                 return 1;
-            if ((bool)a && !(bool)b)
+            if (a && !b)
                 return -1;
             if (a.IsMajor == b.IsMajor)
             {
@@ -123,7 +122,7 @@ namespace RampantEvolution
             StringBuilder sb = new StringBuilder();
             List<SE_RAEvolution> sortedList = Evolutions.ToList();
 
-            sortedList.Sort(new Comparison<SE_RAEvolution>(EvoComparer));
+            sortedList.Sort(EvoComparer);
             foreach (var e in sortedList)
             {
                 if (!e)

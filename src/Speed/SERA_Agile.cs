@@ -5,7 +5,7 @@ namespace RampantEvolution {
     static GameObject EffectPrefab;
 
     public SERA_Agile() {
-      DisplayName = name = "Agile";
+      DisplayName = "Agile";
       DefaultMinLevel = 2;
       DefaultEvolutionCost = 2;
       Multiplier = 0.5f;

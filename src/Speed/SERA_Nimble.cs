@@ -5,7 +5,7 @@ namespace RampantEvolution {
     static GameObject EffectPrefab;
 
     public SERA_Nimble() {
-      DisplayName = name = "Nimble";
+      DisplayName = "Nimble";
       DefaultMinLevel = 1;
       DefaultEvolutionCost = 1;
       Multiplier = 0.25f;

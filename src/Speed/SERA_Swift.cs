@@ -5,7 +5,7 @@ namespace RampantEvolution {
     static GameObject EffectPrefab;
 
     public SERA_Swift() {
-      DisplayName = name = "Swift";
+      DisplayName = "Swift";
       DefaultMinLevel = 3;
       DefaultEvolutionCost = 3;
       Multiplier = 1f;
